@@ -1,0 +1,4 @@
+using System;
+using TalkSDK;
+
+Console.WriteLine($"Init: {Talk.Init()}");
