@@ -88,8 +88,12 @@ namespace TalkSDK
                     iRet = Net_StartRecord(Handle, path);
                     if (iRet != 0)
                     {
-                        // Talk, if it was started above, is not stopped here; only video,
-                        // connection and the camera entry are released.
+                        // Unwinds in reverse of setup: stop talk if it was started, then video,
+                        // connection and the camera entry.
+                        if (IsTalk)
+                        {
+                            Net_StopTalk(Handle);
+                        }
                         Net_StopVideo(Handle);
                         Net_DisConnCamera(Handle);
                         Net_DelCamera(Handle);
