@@ -38,11 +38,12 @@ namespace TalkSDK
         /// <returns>0:成功</returns>
         public static int StartVideo(ref int tHandle, IntPtr hWnd, string IP, int Port = 30000, bool IsTalk = false, bool IsRecord = false)
         {
+            int Handle = -1;
             try
             {
                 // A return of -1 means the camera could not be added; nothing has been allocated
                 // yet, so there is nothing to clean up.
-                int Handle = Net_AddCamera(IP);
+                Handle = Net_AddCamera(IP);
                 if (Handle == -1)
                 {
                     return Handle;
@@ -81,9 +82,9 @@ namespace TalkSDK
 
                 if (IsRecord)
                 {
-                    // File name is the local time to the second, e.g. 20240102030405.avi, so two
-                    // recordings started within one second get the same path.
-                    String file = string.Format("{0}.avi", DateTime.Now.ToString("yyyyMMddHHmmss"));
+                    // File name is the local time to the second and the device handle, e.g.
+                    // 20240102030405_0.avi, so two devices recording in one second get two paths.
+                    String file = string.Format("{0}_{1}.avi", DateTime.Now.ToString("yyyyMMddHHmmss"), Handle);
                     String path = string.Format("{0}{1}", AppDomain.CurrentDomain.BaseDirectory, file);
                     iRet = Net_StartRecord(Handle, path);
                     if (iRet != 0)
@@ -109,9 +110,10 @@ namespace TalkSDK
             }
             catch(Exception ex)
             {
-                // Any exception is reported as -1, the same value Net_AddCamera returns for a
-                // failed add, so callers cannot tell the two apart.
-                return -1;
+                // The camera, if it was added, is torn down as StopVideo does; the failure is then
+                // thrown as in the other wrappers, not returned as the -1 of a failed add.
+                StopVideo(Handle);
+                throw new ArgumentOutOfRangeException(ex.Message);
             }
         }
 
