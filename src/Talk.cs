@@ -226,7 +226,7 @@ namespace TalkSDK
                 // unchanged.
                 return Net_QueryAudioVol(tHandle, ref tAudioVolInfo);
             }
-            catch(Exception ex)
+            catch(Exception)
             {
                 throw;
             }
@@ -244,7 +244,7 @@ namespace TalkSDK
             {
                 return Net_SetAudioVol(tHandle, ref tAudioVolInfo);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 throw;
             }
